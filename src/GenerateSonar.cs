@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Sits on each bat and keeps one sonar pulse alive: when the last one has destroyed itself, it
+/// sends the next with the current AngleSpot, open and close, so a Sonar mask shows from the next
+/// pulse on.
+/// </summary>
+public class GenerateSonar : MonoBehaviour
+{
+    public float AngleSpot, open, close;
+
+    // Holds a Light and CreateSonar.
+    public GameObject Pulse;
+
+    GameObject pulso;
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (!pulso)
+        {
+            pulso = Instantiate(Pulse, transform);
+            pulso.GetComponent<CreateSonar>().MaxRangeSonar = AngleSpot;
+            pulso.GetComponent<CreateSonar>().OpenTimeFactor = open;
+            pulso.GetComponent<CreateSonar>().CloseTimeFactor = close;
+        }
+    }
+}
