@@ -39,21 +39,8 @@ public class GameScene
         pulse.AddComponent<Light>().spotAngle = 1;
         pulse.AddComponent<CreateSonar>();
 
-        scene.Bat1 = Bat("Bat1", cells[0], pulse);
-        BatMovmentP1 p1 = scene.Bat1.AddComponent<BatMovmentP1>();
-        p1.HitDistance = 1;
-        p1.SpeedDash = 6;
-        p1.LerpFactor = 10;
-        p1.delaydash = scene.Bat1.AddComponent<Text>();
-        p1.animan_M = scene.Bat1.AddComponent<Animator>();
-
-        scene.Bat2 = Bat("Bat2", cells[1], pulse);
-        BatMovmentP2 p2 = scene.Bat2.AddComponent<BatMovmentP2>();
-        p2.HitDistance = 1;
-        p2.SpeedDash = 6;
-        p2.LerpFactor = 10;
-        p2.delaydash = scene.Bat2.AddComponent<Text>();
-        p2.animan_M = scene.Bat2.AddComponent<Animator>();
+        scene.Bat1 = Bat<BatMovmentP1>("Bat1", cells[0], pulse);
+        scene.Bat2 = Bat<BatMovmentP2>("Bat2", cells[1], pulse);
 
         // BatCollision destroys the parent of the "grass" trigger.
         scene.Grass = Put("Grass", null, cells[9]);
@@ -89,10 +76,19 @@ public class GameScene
     }
 
     // Rotated 90 degrees about z, since BatMovment's rays take -up for right and right for up.
-    static GameObject Bat(string name, Vector2 cell, GameObject pulse)
+    static GameObject Bat<T>(string name, Vector2 cell, GameObject pulse) where T : MonoBehaviour, new()
     {
         GameObject bat = Put(name, null, cell);
         bat.transform.eulerAngles = new Vector3(0, 0, 90);
+        // BatMovmentP1 and BatMovmentP2 share these fields but no type. At SpeedDash 6 a frame
+        // moves 0.1, so Dash's 0.2 look-ahead sees a wall before the bat's trigger reaches it.
+        dynamic movement = bat.AddComponent<T>();
+        movement.HitDistance = 1;
+        movement.SpeedDash = 6;
+        movement.LerpFactor = 10;
+        movement.delaydash = bat.AddComponent<Text>();
+        movement.animan_M = bat.AddComponent<Animator>();
+
         GenerateSonar sonar = bat.AddComponent<GenerateSonar>();
         sonar.AngleSpot = 60;
         sonar.open = 40;
