@@ -49,19 +49,19 @@ static class Program
             }
             screen.Append('\n');
         }
-        BatMovmentP1 p1 = scene.Bat1.GetComponent<BatMovmentP1>();
-        BatMovmentP2 p2 = scene.Bat2.GetComponent<BatMovmentP2>();
-        screen.Append(Line("P1", scene.Bat1, p1.Stunned, p1.delaydash, p1.LerpFactor, p1.DelayDash));
-        screen.Append(Line("P2", scene.Bat2, p2.Stunned, p2.delaydash, p2.LerpFactor, p2.DelayDash));
+        screen.Append(Line("P1", scene.Bat1, scene.Bat1.GetComponent<BatMovmentP1>()));
+        screen.Append(Line("P2", scene.Bat2, scene.Bat2.GetComponent<BatMovmentP2>()));
         return screen.ToString();
     }
 
-    static string Line(string who, GameObject bat, bool stunned, UnityEngine.UI.Text label, float lerp, float delay)
+    // BatMovmentP1 and BatMovmentP2 share these fields but no type.
+    static string Line(string who, GameObject bat, dynamic movement)
     {
         BatCollision body = bat.transform.GetComponentInChildren<BatCollision>();
         Light pulse = bat.transform.GetComponentInChildren<Light>();
-        return $"{who} at {GameScene.Cell(bat)}  grass {(body.GrassHopper ? "yes" : "no")}  stunned {(stunned ? "yes" : "no")}"
-            + (label.enabled ? "  dash in " + label.text : "") + $"  LerpFactor {lerp}  DelayDash {delay}"
+        UnityEngine.UI.Text label = movement.delaydash;
+        return $"{who} at {GameScene.Cell(bat)}  grass {(body.GrassHopper ? "yes" : "no")}  stunned {(movement.Stunned ? "yes" : "no")}"
+            + (label.enabled ? "  dash in " + label.text : "") + $"  LerpFactor {movement.LerpFactor}  DelayDash {movement.DelayDash}"
             + $"  sonar {(pulse ? pulse.spotAngle.ToString("F1") : "-")}  LIGHT {(body.LIGHT.activeInHierarchy ? "on" : "off")}\n";
     }
 }
