@@ -17,7 +17,7 @@ public class GameScene
         GameScene scene = new GameScene();
 
         // Meets CreatePath: 9 right of 2, 4 above and right of 3, 8 above and left of 7, 6 above 5,
-        // all inside the rim, and 2 to 8 above row 1, since corridor 2 may pass one row below them.
+        // all inside the rim.
         Vector2[] cells =
         {
             new Vector2(1, 1), new Vector2(13, 1), new Vector2(2, 5), new Vector2(3, 2), new Vector2(6, 8),

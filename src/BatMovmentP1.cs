@@ -28,8 +28,8 @@ public class BatMovmentP1 : MonoBehaviour
       // Update is called once per frame
     void Update()
     {
-        // Counts up only until just past 5 seconds, then stops, and the countdown text is hidden.
-        if (contDash <= 5)
+        // Counts up only until just past DelayDash, then stops, and the countdown text is hidden.
+        if (contDash <= DelayDash)
         {
             contDash += Time.deltaTime;
             delaydash.enabled = true;
@@ -39,8 +39,8 @@ public class BatMovmentP1 : MonoBehaviour
             delaydash.enabled = false;
         }
 
-        // Example: contDash 1.3 shows 3.
-        delaydash.text = ((int) (5-contDash)).ToString();
+        // Example: with DelayDash 5, contDash 1.3 shows 3.
+        delaydash.text = ((int) (DelayDash-contDash)).ToString();
 
 
         if (Input.GetKeyDown(KeyCode.RightArrow) && !Stunned)
@@ -265,8 +265,8 @@ public class BatMovmentP1 : MonoBehaviour
                     activatelerp = true;
                    
                 }
-                direction = 'u';
             }
+            direction = 'u';
           
         }
         else if(direction == 'd')
@@ -278,8 +278,8 @@ public class BatMovmentP1 : MonoBehaviour
                     activatelerp = true;
                   
                 }
-                direction = 'd';
             }
+            direction = 'd';
 
         }
         else if(direction == 'r')
@@ -292,8 +292,8 @@ public class BatMovmentP1 : MonoBehaviour
                   
 
                 }
-                direction = 'r';
             }
+            direction = 'r';
            
         }
         else if (direction == 'l')
@@ -304,8 +304,8 @@ public class BatMovmentP1 : MonoBehaviour
                 {
                     activatelerp = true;
                  }
-                direction = 'l';
             }
+            direction = 'l';
         }
     }
 

@@ -27,9 +27,9 @@ public class BatMovmentP2 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        // The timer counts up only until just past 5 seconds; while it runs, the countdown text
+        // The timer counts up only until just past DelayDash; while it runs, the countdown text
         // shows.
-        if (contDash <= 5)
+        if (contDash <= DelayDash)
         {
             contDash += Time.deltaTime;
             delaydash.enabled = true;
@@ -39,8 +39,8 @@ public class BatMovmentP2 : MonoBehaviour {
             delaydash.enabled = false;
         }
 
-        // Example: after 2.7 seconds of cooldown, the label reads 2.
-        delaydash.text = ((int) (5-contDash)).ToString();
+        // Example: with DelayDash 5, after 2.7 seconds of cooldown, the label reads 2.
+        delaydash.text = ((int) (DelayDash-contDash)).ToString();
 
         if (Input.GetKeyDown(KeyCode.D) && !Stunned)
         {
@@ -250,8 +250,8 @@ public class BatMovmentP2 : MonoBehaviour {
     }
 
     /// <summary>
-    /// Steps back one tile opposite the facing after a wall stun. If the ray hits, it puts
-    /// direction back to the original facing.
+    /// Steps back one tile opposite the facing after a wall stun, then puts direction back to the
+    /// original facing, which ray overwrote.
     /// </summary>
     void FixedBug()
     {
@@ -264,8 +264,8 @@ public class BatMovmentP2 : MonoBehaviour {
                     activatelerp = true;
 
                 }
-                direction = 'u';
             }
+            direction = 'u';
 
         }
         else if (direction == 'd')
@@ -277,8 +277,8 @@ public class BatMovmentP2 : MonoBehaviour {
                     activatelerp = true;
 
                 }
-                direction = 'd';
             }
+            direction = 'd';
 
         }
         else if (direction == 'r')
@@ -291,8 +291,8 @@ public class BatMovmentP2 : MonoBehaviour {
 
 
                 }
-                direction = 'r';
             }
+            direction = 'r';
 
         }
         else if (direction == 'l')
@@ -303,8 +303,8 @@ public class BatMovmentP2 : MonoBehaviour {
                 {
                     activatelerp = true;
                 }
-                direction = 'l';
             }
+            direction = 'l';
         }
     }
 

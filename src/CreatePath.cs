@@ -186,9 +186,7 @@ public class CreatePath : MonoBehaviour
                 else if (a > 5)
                 {
                     Offset -= 1;
-                    // The y direction is taken from the fruts target of the second corridor, not
-                    // from position 9.
-                    if (ValorEnYinicial < PosicionesXy[fruts].y) { ValorEnYinicial += 1; }
+                    if (ValorEnYinicial < PosicionesXy[9].y) { ValorEnYinicial += 1; }
                     else { ValorEnYinicial -= 1; }
 
                     if (GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial] != null && GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial].name == "Wall")

@@ -50,28 +50,39 @@ public class GameTests
         throw new System.InvalidOperationException("no column");
     }
 
-    [Fact]
-    public void MapOpensEveryPositionAndJoinsEachCorridor()
+    // Row 5 keeps position 9 level with 2; with seed 1, row 4 puts it across 2 from the second
+    // corridor's target, which the third corridor's y steps must not follow.
+    [Theory]
+    [InlineData(5)]
+    [InlineData(4)]
+    public void MapOpensEveryPositionAndJoinsEachCorridorBetweenItsEnds(int row9)
     {
-        GameScene scene = Started();
+        GameScene scene = GameScene.Load(1);
+        scene.Board.Posiciones[9] = new Vector2(12, row9);
+        GameScene.Run(1);
         (int x, int y)[] ends = scene.Board.Posiciones.Select(p => ((int)p.x, (int)p.y)).ToArray();
         Assert.All(ends, e => Assert.True(Open(scene, e.x, e.y)));
 
         int[] targets = { 3, 4, 5, 6, 7, 8 };
         (int from, int[] to)[] corridors = { (0, targets), (1, targets), (2, new[] { 9 }), (3, new[] { 4 }), (7, new[] { 8 }), (5, new[] { 6 }) };
         foreach ((int from, int[] to) in corridors)
+            Assert.Contains(to, t => Joined(scene, ends[from], ends[t]));
+    }
+
+    // Whether open cells inside the box that the two ends span lead from one to the other.
+    static bool Joined(GameScene scene, (int x, int y) from, (int x, int y) to)
+    {
+        HashSet<(int, int)> reached = new HashSet<(int, int)> { from };
+        Queue<(int x, int y)> next = new Queue<(int x, int y)>(reached);
+        while (next.Count > 0)
         {
-            HashSet<(int, int)> reached = new HashSet<(int, int)> { ends[from] };
-            Queue<(int x, int y)> next = new Queue<(int x, int y)>(reached);
-            while (next.Count > 0)
-            {
-                (int x, int y) = next.Dequeue();
-                foreach ((int nx, int ny) in new[] { (x + 1, y), (x - 1, y), (x, y + 1), (x, y - 1) })
-                    if (Open(scene, nx, ny) && reached.Add((nx, ny)))
-                        next.Enqueue((nx, ny));
-            }
-            Assert.Contains(to, t => reached.Contains(ends[t]));
+            (int x, int y) = next.Dequeue();
+            foreach ((int nx, int ny) in new[] { (x + 1, y), (x - 1, y), (x, y + 1), (x, y - 1) })
+                if (nx >= System.Math.Min(from.x, to.x) && nx <= System.Math.Max(from.x, to.x) && ny >= System.Math.Min(from.y, to.y)
+                    && ny <= System.Math.Max(from.y, to.y) && Open(scene, nx, ny) && reached.Add((nx, ny)))
+                    next.Enqueue((nx, ny));
         }
+        return reached.Contains(to);
     }
 
     [Theory]
