@@ -13,9 +13,9 @@ public class BatCollision : MonoBehaviour
 
     public GameObject SpriteGrass;
     public bool GrassHopper;
-    bool speed;
+    bool SpeedUpgrade;
     bool SonarUpgrade;
-    bool DelayDash;
+    bool DashUpgrade;
     // Update is called once per frame
     void Update()
     {
@@ -112,7 +112,7 @@ public class BatCollision : MonoBehaviour
             LIGHT.SetActive(true);
         }
         //Mascaras
-        if (col.gameObject.name == "Speed" && !speed) {
+        if (col.gameObject.name == "Speed" && !SpeedUpgrade) {
             SpeedSprite.SetActive(true);
             if (transform.parent.GetComponent<BatMovmentP1>())
             {
@@ -126,7 +126,7 @@ public class BatCollision : MonoBehaviour
             }
 
             Destroy(col.gameObject);
-            speed = true;
+            SpeedUpgrade = true;
 
         }
         if (col.gameObject.name == "Sonar" && !SonarUpgrade)
@@ -139,7 +139,7 @@ public class BatCollision : MonoBehaviour
             Destroy(col.gameObject);
             SonarUpgrade = true;
         }
-        if (col.gameObject.name == "Dash" && !DelayDash)
+        if (col.gameObject.name == "Dash" && !DashUpgrade)
         {
 
             DashSprite.SetActive(true);
@@ -154,7 +154,7 @@ public class BatCollision : MonoBehaviour
             }
 
             Destroy(col.gameObject);
-            DelayDash = true;
+            DashUpgrade = true;
         }
     }
 }
