@@ -10,7 +10,7 @@ public class CreateSonar : MonoBehaviour
 
     public bool notDestroy;
 
-    Light aux;
+    Light spot;
 
     bool open = true;
 
@@ -18,7 +18,7 @@ public class CreateSonar : MonoBehaviour
     void Start()
     {
 
-        aux = GetComponent<Light>();
+        spot = GetComponent<Light>();
 
     }
 
@@ -29,14 +29,14 @@ public class CreateSonar : MonoBehaviour
         if (open)
         {
             // Growth is scaled by frame time, so OpenTimeFactor is degrees per second.
-            if (aux.spotAngle < MaxRangeSonar) { aux.spotAngle += Time.deltaTime * OpenTimeFactor; }
+            if (spot.spotAngle < MaxRangeSonar) { spot.spotAngle += Time.deltaTime * OpenTimeFactor; }
             else { open = false; }
         }
         else
         {
             // Closing stops near 2 degrees; the object is then destroyed unless notDestroy is set,
             // in which case the pulse repeats.
-            if (aux.spotAngle > 2) { aux.spotAngle -= Time.deltaTime * CloseTimeFactor; }
+            if (spot.spotAngle > 2) { spot.spotAngle -= Time.deltaTime * CloseTimeFactor; }
             else
             {
                 open = true;
