@@ -3,7 +3,7 @@ using UnityEngine;
 public class CreatePath : MonoBehaviour
 {
     [HideInInspector]
-    public int fruts;
+    public int target;
     [HideInInspector]
     public Vector2[] PosicionesXy = new Vector2[10];
 
@@ -32,26 +32,26 @@ public class CreatePath : MonoBehaviour
       
         int ValorEnXinicial = (int)PosicionesXy[0].x, ValorEnYinicial = (int)PosicionesXy[0].y;
 
-        int a, Offset = 0;
+        int roll, Offset = 0;
       
 
         // Target index is 3 to 8, since the int overload of Random.Range excludes its upper bound.
-        fruts = Random.Range(3, 9);
+        target = Random.Range(3, 9);
 
 
 
             // Loop runs only while both x and y differ from the target; once either matches it
             // stops, and the two straight walks below finish the remaining axis.
-            while (ValorEnXinicial != PosicionesXy[fruts].x && ValorEnYinicial != PosicionesXy[fruts].y)
+            while (ValorEnXinicial != PosicionesXy[target].x && ValorEnYinicial != PosicionesXy[target].y)
             {
 
                 // Offset biases the choice: each x step raises it, making y steps likelier next,
-                // and each y step lowers it. With Offset 3, a roll of 0 to 2 gives a at most 5 and
-                // steps x, a roll of 3 to 10 steps y.
-                a = Random.Range(0, 11) + Offset; print(a + Offset);
-                if (a <= 5)
+                // and each y step lowers it. With Offset 3, a draw of 0 to 2 gives roll at most 5
+                // and steps x, a draw of 3 to 10 steps y.
+                roll = Random.Range(0, 11) + Offset; print(roll + Offset);
+                if (roll <= 5)
                 {
-                    if (ValorEnXinicial < PosicionesXy[fruts].x) { ValorEnXinicial += 1; }
+                    if (ValorEnXinicial < PosicionesXy[target].x) { ValorEnXinicial += 1; }
                     else { ValorEnXinicial -= 1; }
                     Offset++;
 
@@ -62,11 +62,11 @@ public class CreatePath : MonoBehaviour
                     
                     
                 }
-                else if (a > 5)
+                else if (roll > 5)
                 {
 
                     Offset -= 1;
-                    if (ValorEnYinicial < PosicionesXy[fruts].y) { ValorEnYinicial += 1; }
+                    if (ValorEnYinicial < PosicionesXy[target].y) { ValorEnYinicial += 1; }
                     else { ValorEnYinicial -= 1; }
 
                     if (GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial].name == "Wall")
@@ -78,9 +78,9 @@ public class CreatePath : MonoBehaviour
             }
 
             // Walks straight along x to the target column, clearing walls on each cell passed.
-            while (ValorEnXinicial != (int)PosicionesXy[fruts].x)
+            while (ValorEnXinicial != (int)PosicionesXy[target].x)
             {
-                if (ValorEnXinicial > (int)PosicionesXy[fruts].x) { ValorEnXinicial -= 1; }
+                if (ValorEnXinicial > (int)PosicionesXy[target].x) { ValorEnXinicial -= 1; }
 
                 else { ValorEnXinicial += 1; }
 
@@ -91,9 +91,9 @@ public class CreatePath : MonoBehaviour
 
             // Then walks straight along y to the target row, so the corridor ends exactly on the
             // target.
-            while (ValorEnYinicial != (int)PosicionesXy[fruts].y)
+            while (ValorEnYinicial != (int)PosicionesXy[target].y)
             {
-                if (ValorEnYinicial < (int)PosicionesXy[fruts].y) { ValorEnYinicial += 1; }
+                if (ValorEnYinicial < (int)PosicionesXy[target].y) { ValorEnYinicial += 1; }
                 else { ValorEnYinicial -= 1; }
 
                 if (GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial].name == "Wall")
@@ -106,25 +106,25 @@ public class CreatePath : MonoBehaviour
             ValorEnXinicial = (int)PosicionesXy[1].x;
             ValorEnYinicial = (int)PosicionesXy[1].y;
             Offset = 0;
-            fruts = Random.Range(3, 9);
-            while (ValorEnXinicial != PosicionesXy[fruts].x && ValorEnYinicial != PosicionesXy[fruts].y)
+            target = Random.Range(3, 9);
+            while (ValorEnXinicial != PosicionesXy[target].x && ValorEnYinicial != PosicionesXy[target].y)
             {
 
-                a = Random.Range(0, 11) + Offset; print(a + Offset);
-                if (a <= 5)
+                roll = Random.Range(0, 11) + Offset; print(roll + Offset);
+                if (roll <= 5)
                 {
-                    if (ValorEnXinicial < PosicionesXy[fruts].x) { ValorEnXinicial += 1; }
+                    if (ValorEnXinicial < PosicionesXy[target].x) { ValorEnXinicial += 1; }
                     else { ValorEnXinicial -= 1; }
                     Offset++;
 
                     if (GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial].name == "Wall")
                         Destroy(GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial]);
                 }
-                else if (a > 5)
+                else if (roll > 5)
                 {
 
                     Offset -= 1;
-                    if (ValorEnYinicial < PosicionesXy[fruts].y) { ValorEnYinicial += 1; }
+                    if (ValorEnYinicial < PosicionesXy[target].y) { ValorEnYinicial += 1; }
                     else { ValorEnYinicial -= 1; }
 
                     if (GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial].name == "Wall")
@@ -133,18 +133,18 @@ public class CreatePath : MonoBehaviour
                 }
             }
 
-            while (ValorEnXinicial != (int)PosicionesXy[fruts].x)
+            while (ValorEnXinicial != (int)PosicionesXy[target].x)
             {
-                if (ValorEnXinicial > (int)PosicionesXy[fruts].x) { ValorEnXinicial -= 1; }
+                if (ValorEnXinicial > (int)PosicionesXy[target].x) { ValorEnXinicial -= 1; }
                 else { ValorEnXinicial += 1; }
 
                 if (GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial].name == "Wall")
                     Destroy(GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial]);
             }
 
-            while (ValorEnYinicial != (int)PosicionesXy[fruts].y)
+            while (ValorEnYinicial != (int)PosicionesXy[target].y)
             {
-                if (ValorEnYinicial < (int)PosicionesXy[fruts].y) { ValorEnYinicial += 1; }
+                if (ValorEnYinicial < (int)PosicionesXy[target].y) { ValorEnYinicial += 1; }
                 else { ValorEnYinicial -= 1; }
 
                 if (GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial].name == "Wall")
@@ -166,9 +166,9 @@ public class CreatePath : MonoBehaviour
             while (ValorEnXinicial != PosicionesXy[9].x && ValorEnYinicial != PosicionesXy[9].y)
             {
 
-                a = Random.Range(0, 11) + Offset;
-                print(a);
-                if (a <= 5)
+                roll = Random.Range(0, 11) + Offset;
+                print(roll);
+                if (roll <= 5)
                 {
 
                     // X only ever increases here, so position 9 is expected to lie to the right of
@@ -183,7 +183,7 @@ public class CreatePath : MonoBehaviour
                         Destroy(GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial]);
                   
                 }
-                else if (a > 5)
+                else if (roll > 5)
                 {
                     Offset -= 1;
                     if (ValorEnYinicial < PosicionesXy[9].y) { ValorEnYinicial += 1; }
@@ -222,8 +222,8 @@ public class CreatePath : MonoBehaviour
             while (ValorEnXinicial != (int)PosicionesXy[4].x && ValorEnYinicial != (int)PosicionesXy[4].y)
             {
 
-                a = Random.Range(0, 11) + Offset;
-                if (a <= 5)
+                roll = Random.Range(0, 11) + Offset;
+                if (roll <= 5)
                 {
 
                     ValorEnXinicial += 1;
@@ -233,7 +233,7 @@ public class CreatePath : MonoBehaviour
                         Destroy(GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial]);
                    
                 }
-                else if (a > 5)
+                else if (roll > 5)
                 {
                     Offset -= 1;
                     ValorEnYinicial += 1;
@@ -266,8 +266,8 @@ public class CreatePath : MonoBehaviour
            
             while (ValorEnXinicial != (int)PosicionesXy[8].x && ValorEnYinicial != (int)PosicionesXy[8].y)
             {
-                a = Random.Range(0, 11) + Offset;
-                if (a <= 5)
+                roll = Random.Range(0, 11) + Offset;
+                if (roll <= 5)
                 {
                     ValorEnXinicial -= 1;
                     Offset++;
@@ -276,7 +276,7 @@ public class CreatePath : MonoBehaviour
                         Destroy(GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial]);
               
                 }
-                else if (a > 5)
+                else if (roll > 5)
                 {
                     Offset -= 1;
                     ValorEnYinicial += 1;
@@ -311,8 +311,8 @@ public class CreatePath : MonoBehaviour
             while (ValorEnXinicial != (int)PosicionesXy[6].x && ValorEnYinicial != (int)PosicionesXy[6].y)
             {
 
-                a = Random.Range(0, 11) + Offset;
-                if (a <= 5)
+                roll = Random.Range(0, 11) + Offset;
+                if (roll <= 5)
                 {
                     if (ValorEnXinicial > (int)PosicionesXy[6].x) { ValorEnXinicial -= 1; }
                     else { ValorEnXinicial += 1; }
@@ -322,7 +322,7 @@ public class CreatePath : MonoBehaviour
                         Destroy(GetComponent<MapGenerate>().Matriz[ValorEnXinicial].Filas[ValorEnYinicial]);
             
                 }
-                else if (a > 5)
+                else if (roll > 5)
                 {
                     Offset -= 1;
                     ValorEnYinicial += 1;
