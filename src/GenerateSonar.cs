@@ -12,17 +12,17 @@ public class GenerateSonar : MonoBehaviour
     // Holds a Light and CreateSonar.
     public GameObject Pulse;
 
-    GameObject pulso;
+    GameObject lastPulse;
 
     // Update is called once per frame
     void Update()
     {
-        if (!pulso)
+        if (!lastPulse)
         {
-            pulso = Instantiate(Pulse, transform);
-            pulso.GetComponent<CreateSonar>().MaxRangeSonar = AngleSpot;
-            pulso.GetComponent<CreateSonar>().OpenTimeFactor = open;
-            pulso.GetComponent<CreateSonar>().CloseTimeFactor = close;
+            lastPulse = Instantiate(Pulse, transform);
+            lastPulse.GetComponent<CreateSonar>().MaxRangeSonar = AngleSpot;
+            lastPulse.GetComponent<CreateSonar>().OpenTimeFactor = open;
+            lastPulse.GetComponent<CreateSonar>().CloseTimeFactor = close;
         }
     }
 }
