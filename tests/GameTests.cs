@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job on the example's scene, driven through the stand-in's frames and keys.
+/// Each feature on the example's scene, driven through the stand-in's frames and keys.
 /// </summary>
 public class GameTests
 {
